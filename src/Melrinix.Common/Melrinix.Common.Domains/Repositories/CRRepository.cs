@@ -56,7 +56,7 @@ namespace Melrinix.Common.Domains.Repositories
 
         public IEnumerable<T> GetFiltered(Expression<Func<T, bool>> predicate, int offset)
         {
-            return GetFilteredQuery(predicate, offset).GetWithNoDeleted().AsEnumerable();
+            return DataAccessor.GetDataQuery<T>().Where(predicate).GetOrderedWithNoDeleted(x => x.CreatedAt, offset, Limit).AsEnumerable();
         }
 
         public IEnumerable<T> GetFilteredWithDeleted(Expression<Func<T, bool>> predicate, int offset)
@@ -66,7 +66,7 @@ namespace Melrinix.Common.Domains.Repositories
 
         public IEnumerable<T> GetFilteredAndOrdered(Expression<Func<T, bool>> predicate, Expression<Func<T, object>> orderByDescending, int offset)
         {
-            return GetFilteredAndOrderedQuery(predicate, orderByDescending, offset).GetWithNoDeleted().AsEnumerable();
+            return DataAccessor.GetDataQuery<T>().Where(predicate).GetOrderedWithNoDeleted(orderByDescending, offset, Limit).AsEnumerable();
         }
 
         public IEnumerable<T> GetFilteredAndOrderedWithDeleted(Expression<Func<T, bool>> predicate, Expression<Func<T, object>> orderByDescending, int offset)
@@ -87,7 +87,7 @@ namespace Melrinix.Common.Domains.Repositories
 
         public IEnumerable<U> GetSelectedFields<U>(Expression<Func<T, bool>> predicate, Expression<Func<T, U>> selector, int offset)
         {
-            return GetFilteredAndOrderedQuery(predicate, x => x.CreatedAt, offset).GetWithNoDeleted().Select(selector).AsEnumerable();
+            return DataAccessor.GetDataQuery<T>().Where(predicate).GetOrderedWithNoDeleted(x => x.CreatedAt, offset, Limit).Select(selector).AsEnumerable();
         }
 
         public IEnumerable<U> GetSelectedFieldsWithDeleted<U>(Expression<Func<T, bool>> predicate, Expression<Func<T, U>> selector, int offset)
