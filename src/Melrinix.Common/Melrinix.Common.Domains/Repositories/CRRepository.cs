@@ -56,7 +56,7 @@ namespace Melrinix.Common.Domains.Repositories
 
         public IEnumerable<T> GetFiltered(Expression<Func<T, bool>> predicate, int offset)
         {
-            return DataAccessor.GetDataQuery<T>().Where(predicate).GetOrderedWithNoDeleted(x => x.CreatedAt, offset, Limit).AsEnumerable();
+            return GetFilteredAndOrdered(predicate, x => x.CreatedAt, offset);
         }
 
         public IEnumerable<T> GetFilteredWithDeleted(Expression<Func<T, bool>> predicate, int offset)
