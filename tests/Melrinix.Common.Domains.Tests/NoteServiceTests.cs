@@ -103,16 +103,23 @@ namespace Melrinix.Common.Domains.Tests
         }
 
         [Fact]
-        public void RunInSingleTransaction_SavesOnceAndClearsTheFlag()
+        public void RunInSingleTransaction_SavesOnceAndRestoresTheFlag()
         {
             CountingNoteService service = new CountingNoteService(NewRepository());
-            List<Note> notes = NewNotes(2, 0);
+            List<Note> notes = NewNotes(4, 0);
 
             service.AddBoth(notes[0], notes[1]);
 
             Assert.Equal(1, service.Saves);
             Assert.False(service.ExplicitSaveChanges);
             Assert.Equal(TextsFrom(1, 0), Texts(NewService().GetAll(0)));
+
+            Assert.Throws<ArgumentNullException>(() => service.AddBoth(null, null));
+            Assert.False(service.ExplicitSaveChanges);
+
+            service.ExplicitSaveChanges = true;
+            service.AddBoth(notes[2], notes[3]);
+            Assert.True(service.ExplicitSaveChanges);
         }
 
         [Fact]

@@ -92,10 +92,17 @@ namespace Melrinix.Common.Domains.Services
 
         protected virtual void RunInSingleTransaction(Action action)
         {
+            bool explicitSaveChanges = ExplicitSaveChanges;
             ExplicitSaveChanges = true;
-            action.Invoke();
-            SaveChanges();
-            ExplicitSaveChanges = false;
+            try
+            {
+                action.Invoke();
+                SaveChanges();
+            }
+            finally
+            {
+                ExplicitSaveChanges = explicitSaveChanges;
+            }
         }
 
         protected virtual void Operate(IEnumerable<T> models, Action<IEnumerable<T>> action)
