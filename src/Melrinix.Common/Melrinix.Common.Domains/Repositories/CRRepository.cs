@@ -50,8 +50,7 @@ namespace Melrinix.Common.Domains.Repositories
 
         public IEnumerable<T> GetWithDeleted(int offset)
         {
-            Expression<Func<T, bool>> predicate = x => true;
-            return GetFilteredAndOrderedQuery(predicate, x => x.CreatedAt, offset).AsEnumerable();
+            return GetFilteredAndOrderedQuery(x => true, x => x.CreatedAt, offset).AsEnumerable();
         }
 
         public IEnumerable<T> GetFiltered(Expression<Func<T, bool>> predicate, int offset)
@@ -81,8 +80,7 @@ namespace Melrinix.Common.Domains.Repositories
         
         public IEnumerable<T> GetOrderedWithDeleted(Expression<Func<T, object>> orderByDescending, int offset)
         {
-            Expression<Func<T, bool>> predicate = x => true;
-            return GetFilteredAndOrderedQuery(predicate, orderByDescending, offset).AsEnumerable();
+            return GetFilteredAndOrderedQuery(x => true, orderByDescending, offset).AsEnumerable();
         }
 
         public IEnumerable<U> GetSelectedFields<U>(Expression<Func<T, bool>> predicate, Expression<Func<T, U>> selector, int offset)
