@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Linq.Expressions;
 using Melrinix.Common.Domains.Models;
 
 namespace Melrinix.Common.Domains.Data
@@ -20,7 +22,7 @@ namespace Melrinix.Common.Domains.Data
             return query.Skip(offset).Take(limit);
         }
 
-        public static IQueryable<T> GetOrderedWithNoDeleted<T>(this IQueryable<T> query, System.Linq.Expressions.Expression<System.Func<T, object>> orderByDescending, int offset, int limit) where T : IModel
+        public static IQueryable<T> GetOrderedWithNoDeleted<T>(this IQueryable<T> query, Expression<Func<T, object>> orderByDescending, int offset, int limit) where T : IModel
         {
             return query.GetWithNoDeleted().OrderByDescending(orderByDescending).GetWithSkipAndTake(offset, limit);
         }
